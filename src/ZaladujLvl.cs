@@ -41,7 +41,7 @@ public class ZaladujLvl : MonoBehaviour {
             SceneManager.LoadScene(LevelName);
         }
 
-        if(przyInterakcji && i.Activated) {
+        if(i != null && i.Activated) {
             gracz.SaveData.obecnyLvl += 1;
             gracz.KoniecPoziomu();
             SceneManager.LoadScene(LevelName);
