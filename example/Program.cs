@@ -12,7 +12,7 @@ using UnityEngine.UI;
 /// One level, made as its scene would make it. Layers: 3 the player, 8 the ground, 9 ladders.
 /// </summary>
 public class Poziom {
-    public List<GameObject> obiekty = new List<GameObject>();
+    List<GameObject> obiekty = new List<GameObject>();
     public Gracz gracz;
     public GameObject apteczka, paczkaGranatow, kryjowka, skrzynia, sciana, kamien, melvonix, znajdzka, nagroda, drzwi;
     public Wrog_reczny wrog;
@@ -181,13 +181,14 @@ public class Poziom {
         }
         List<GameObject> odeszly = obiekty.FindAll(o => !o);
         obiekty.RemoveAll(o => !o);
-        Vector3 p = gracz.transform.position;
-        return SceneManager.GetActiveScene().name + string.Format(System.Globalization.CultureInfo.InvariantCulture, " x={0:0.00} y={1:0.00}", p.x, p.y)
+        return SceneManager.GetActiveScene().name + " x=" + Liczba(gracz.transform.position.x) + " y=" + Liczba(gracz.transform.position.y)
             + " Health=" + gracz.Health + " apteczki=" + gracz.SaveData.ekwipunek[0] + " granaty=" + gracz.SaveData.ekwipunek[2]
-            + (gracz.czySchowany ? " schowany" : "") + (skrzynia ? string.Format(System.Globalization.CultureInfo.InvariantCulture, " skrzynia x={0:0.00}", skrzynia.transform.position.x) : "")
+            + (gracz.czySchowany ? " schowany" : "") + (skrzynia ? " skrzynia x=" + Liczba(skrzynia.transform.position.x) : "")
             + (esc.escMenu.activeSelf ? " menu" : "") + (tekst != "" ? " dymek: \"" + tekst + "\"" : "")
             + (odeszly.Count != 0 ? " odeszły: " + string.Join(", ", odeszly.ConvertAll(o => o.name)) : "");
     }
+
+    static string Liczba(float f) => f.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
 }
 
 public static class Program {

@@ -24,15 +24,11 @@ public class GraczTesty {
         Scena.Postaw(p, 8);
         Scena.Klatki(20, KeyCode.W);
         Assert.True(g.transform.position.y > 1);
-    }
 
-    [Fact]
-    public void ZatrzymanyGraczStoi() {
-        Poziom p = Scena.Poziom();
-        Scena.Klatki(1);
-        p.gracz.czyMozeRuszac = false;
+        g.czyMozeRuszac = false;
+        Scena.Postaw(p, 0);
         Scena.Klatki(10, KeyCode.D);
-        Assert.Equal(0, p.gracz.transform.position.x);
+        Assert.Equal(0, g.transform.position.x);
     }
 
     [Fact]
