@@ -157,8 +157,8 @@ public class FabulaTesty {
     public void BalonSieWznosi() {
         Scena.Pusta();
         RisingObject r = new GameObject("Balon").AddComponent<RisingObject>();
-        r.Speed = 2;
+        r.Speed = 3;
         Scena.Klatki(50);
-        Assert.Equal(2, r.transform.position.y, 0.001f);
+        Assert.Equal(3, r.transform.position.y, 0.001f);
     }
 }

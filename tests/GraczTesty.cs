@@ -15,8 +15,8 @@ public class GraczTesty {
         Scena.Klatki(1, KeyCode.A);
         Assert.True(g.GraczGr.transform.localScale.x > 0);
 
-        Scena.Klatki(1);
-        Scena.Klatki(10, KeyCode.Space);
+        Scena.Wcisnij(KeyCode.Space);
+        Scena.Klatki(8);
         Assert.True(g.transform.position.y > 0.7f);
         Scena.Wcisnij(KeyCode.Space);
         Assert.True(g.RigidBody.velocity.y < 5);

@@ -104,6 +104,7 @@ public class MenuTesty {
     [Theory]
     [InlineData(null)]
     [InlineData("")]
+    [InlineData("null")]
     [InlineData("{\"obecnyLvl\":")]
     public void ZlyLubBrakujacyZapisDajeDomyslne(string tresc) {
         Scena.Pusta();
