@@ -186,8 +186,9 @@ namespace UnityEngine {
         internal static List<T> All<T>() {
             List<T> l = new List<T>();
             foreach(GameObject g in objects) {
+                if(!g.activeInHierarchy) continue;
                 foreach(Component c in g.components) {
-                    if(c is T t && g.activeInHierarchy) l.Add(t);
+                    if(c is T t) l.Add(t);
                 }
             }
             return l;
