@@ -207,10 +207,10 @@ public static class Program {
             string[] slowa = linia.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             int klatki = 1;
             List<KeyCode> klawisze = new List<KeyCode>();
-            if(linia.Trim() == "1" || linia.Trim() == "2") {
+            if(slowa.Length == 1 && (slowa[0] == "1" || slowa[0] == "2")) {
                 // The option buttons can only be clicked while their bubble shows.
                 if(poziom.rozmowa.OptionBubble.activeSelf) {
-                    (linia.Trim() == "1" ? poziom.przycisk1 : poziom.przycisk2).onClick.Invoke();
+                    (slowa[0] == "1" ? poziom.przycisk1 : poziom.przycisk2).onClick.Invoke();
                 }
             } else {
                 foreach(string s in slowa) {

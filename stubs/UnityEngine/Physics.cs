@@ -35,14 +35,15 @@ namespace UnityEngine {
         internal static Dictionary<Rigidbody2D, HashSet<Collider2D>> touching = new Dictionary<Rigidbody2D, HashSet<Collider2D>>();
 
         internal static void Step() {
+            List<BoxCollider2D> boxes = Engine.All<BoxCollider2D>();
             foreach(Rigidbody2D b in Engine.All<Rigidbody2D>()) {
                 BoxCollider2D own = b.GetComponent<BoxCollider2D>();
                 HashSet<Collider2D> now = new HashSet<Collider2D>();
                 if(b.simulated) {
                     b.velocity.y -= 9.81f * b.gravityScale * Time.deltaTime;
-                    Move(b, own, true, now);
-                    Move(b, own, false, now);
-                    if(own != null) now.UnionWith(Engine.All<BoxCollider2D>().FindAll(c => c.isTrigger && Overlaps(own, b.transform.position, c)));
+                    Move(b, own, true, boxes, now);
+                    Move(b, own, false, boxes, now);
+                    if(own != null) now.UnionWith(boxes.FindAll(c => c.isTrigger && Overlaps(own, b.transform.position, c)));
                 }
                 touching.TryGetValue(b, out HashSet<Collider2D> before);
                 touching[b] = now;
@@ -59,12 +60,12 @@ namespace UnityEngine {
         /// Moves the body along one axis, or, where that would overlap a solid collider, up to it and
         /// stops it on that axis.
         /// </summary>
-        static void Move(Rigidbody2D b, BoxCollider2D own, bool x, HashSet<Collider2D> now) {
+        static void Move(Rigidbody2D b, BoxCollider2D own, bool x, List<BoxCollider2D> boxes, HashSet<Collider2D> now) {
             float d = (x ? b.velocity.x : b.velocity.y) * Time.deltaTime;
             Vector3 p = b.transform.position;
             float from = x ? p.x : p.y, to = from + d;
             if(x) p.x = to; else p.y = to;
-            List<BoxCollider2D> blocking = own == null || own.isTrigger ? new List<BoxCollider2D>() : Engine.All<BoxCollider2D>().FindAll(c => !c.isTrigger && Overlaps(own, p, c));
+            List<BoxCollider2D> blocking = own == null || own.isTrigger ? new List<BoxCollider2D>() : boxes.FindAll(c => !c.isTrigger && Overlaps(own, p, c));
             foreach(BoxCollider2D c in blocking) {
                 float edge = x ? c.transform.position.x - Math.Sign(d) * (own.size.x + c.size.x) / 2 : c.transform.position.y - Math.Sign(d) * (own.size.y + c.size.y) / 2;
                 to = d > 0 ? Math.Max(from, Math.Min(to, edge)) : d < 0 ? Math.Min(from, Math.Max(to, edge)) : from;
