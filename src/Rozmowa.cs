@@ -43,7 +43,7 @@ public class Rozmowa : MonoBehaviour {
 
         if(Input.GetKeyDown(KeyCode.KeypadEnter) || Input.GetKeyDown(KeyCode.Return)) {
             // Enter is ignored on option nodes, so only the buttons can advance them.
-            if(!oD.czyDymekMaOpcje) {
+            if(oD != null && !oD.czyDymekMaOpcje) {
                 obecnyKod = oD.Kod;
                 if(!oD.czyToDymekKoncowy) {
                     generujDymek(oD.NextBubbleFirst);
@@ -52,6 +52,7 @@ public class Rozmowa : MonoBehaviour {
                     OptionBubble.SetActive(false);
                     TextBubble.SetActive(false);
                     Player.czyMozeRuszac = true;
+                    oD = null;
                     Debug.Log("graczUwolniony");
                 }
             }

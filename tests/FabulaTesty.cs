@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -17,6 +19,12 @@ public class FabulaTesty {
     public void RozmowaPrzepuszczaPoKodzie() {
         Poziom p = Scena.Poziom();
         Rozmowa r = p.rozmowa;
+        StringWriter bledy = new StringWriter();
+        TextWriter stderr = Console.Error;
+        Console.SetError(bledy);
+        Scena.Wcisnij(KeyCode.Return);
+        Console.SetError(stderr);
+        Assert.DoesNotContain("Exception", bledy.ToString());
         Scena.Postaw(p, 27);
         Scena.Wcisnij(KeyCode.E);
         Assert.False(p.gracz.czyMozeRuszac);
@@ -38,6 +46,10 @@ public class FabulaTesty {
         Assert.True(p.gracz.czyMozeRuszac);
         Assert.Equal("przepusc", r.obecnyKod);
         Assert.False(p.melvonix);
+        // Another dialogue holds the player; Enter there leaves this finished one alone.
+        p.gracz.czyMozeRuszac = false;
+        Scena.Wcisnij(KeyCode.Return);
+        Assert.False(p.gracz.czyMozeRuszac);
     }
 
     [Fact]
