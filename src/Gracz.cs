@@ -207,22 +207,22 @@ public class Gracz : MonoBehaviour {
         celeWPoluE.Clear();
 
         // No layer mask is used. Any collider within 1.5 units that carries Interakcja qualifies.
-        Collider2D[] c4s = Physics2D.OverlapCircleAll(new Vector2(transform.position.x, transform.position.y), 1.5f);
+        Collider2D[] kolidery = Physics2D.OverlapCircleAll(new Vector2(transform.position.x, transform.position.y), 1.5f);
 
-        for(int i1 = 0; i1 < c4s.Length; i1++) {
-            if(c4s[i1].GetComponent<Interakcja>()) {
-                celeWPoluE.Add(c4s[i1].gameObject);
+        for(int i1 = 0; i1 < kolidery.Length; i1++) {
+            if(kolidery[i1].GetComponent<Interakcja>()) {
+                celeWPoluE.Add(kolidery[i1].gameObject);
             }
         }
     }
     private void FindVisibleTargetsPPM() {
         celeWPoluPPM.Clear();
 
-        Collider2D[] c4s = Physics2D.OverlapCircleAll(new Vector2(transform.position.x, transform.position.y), 2f);
+        Collider2D[] kolidery = Physics2D.OverlapCircleAll(new Vector2(transform.position.x, transform.position.y), 2f);
 
-        for(int i1 = 0; i1 < c4s.Length; i1++) {
-            if(c4s[i1].GetComponent<Ciagniecie>()) {
-                celeWPoluPPM.Add(c4s[i1].gameObject);
+        for(int i1 = 0; i1 < kolidery.Length; i1++) {
+            if(kolidery[i1].GetComponent<Ciagniecie>()) {
+                celeWPoluPPM.Add(kolidery[i1].gameObject);
             }
         }
     }

@@ -13,14 +13,14 @@ public class Granat : MonoBehaviour
     }
 
     private void OnCollisionEnter2D(Collision2D collision) {
-        Collider2D[] c4s = Physics2D.OverlapCircleAll(new Vector2(transform.position.x, transform.position.y), 2f);
+        Collider2D[] kolidery = Physics2D.OverlapCircleAll(new Vector2(transform.position.x, transform.position.y), 2f);
         GameObject g = Instantiate(wybuch);
         g.transform.position = transform.position;
         g.SetActive(true);
-        for(int i1 = 0; i1 < c4s.Length; i1++) {
+        for(int i1 = 0; i1 < kolidery.Length; i1++) {
             // Only objects tagged Wysadzalne are destroyed. Nothing else takes damage.
-            if(c4s[i1].gameObject.tag == "Wysadzalne") {
-                Destroy(c4s[i1].gameObject);
+            if(kolidery[i1].gameObject.tag == "Wysadzalne") {
+                Destroy(kolidery[i1].gameObject);
             }
         }
         Destroy(gameObject);

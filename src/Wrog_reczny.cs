@@ -91,10 +91,10 @@ public class Wrog_reczny : MonoBehaviour {
 
         // Only colliders on the gracz layer are collected. The order of the results decides which
         // one counts as celeWPolu[0].
-        Collider2D[] c4s = Physics2D.OverlapCircleAll(new Vector2(transform.position.x, transform.position.y), 3f, gracz);
+        Collider2D[] kolidery = Physics2D.OverlapCircleAll(new Vector2(transform.position.x, transform.position.y), 3f, gracz);
 
-        for(int i1 = 0; i1 < c4s.Length; i1++) {
-            celeWPolu.Add(c4s[i1].gameObject);
+        for(int i1 = 0; i1 < kolidery.Length; i1++) {
+            celeWPolu.Add(kolidery[i1].gameObject);
         }
     }
 }
